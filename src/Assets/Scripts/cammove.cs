@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class cammove : MonoBehaviour
+{
+    public Rigidbody rb;
+    Vector3 camPos;
+    public float playeroisRef;
+    // Start is called before the first frame update
+    void Start()
+    {
+        playeroisRef = rb.position.x;
+        camPos = new Vector3(playeroisRef - 0.08f, 2.619f, -26.2f);
+        transform.position = camPos;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        playeroisRef = rb.position.x;
+        camPos = new Vector3(playeroisRef - 0.08f, 2.619f, -26.2f);
+        transform.position = camPos;
+    }
+}

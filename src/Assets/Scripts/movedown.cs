@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class movedown : MonoBehaviour
+{
+    public float speed;
+    // Start is called before the first frame update
+    public void Start()
+    {
+        speed = 11;
+    }
+
+    // Update is called once per frame
+    private void FixedUpdate()
+    {
+        transform.Translate(Vector3.forward * speed * Time.deltaTime);
+        if (transform.position.z <= -60)
+        {
+            Destroy(gameObject);
+        }
+    }
+}
