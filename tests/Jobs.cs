@@ -94,9 +94,11 @@ public class RunTests
         Host.Do("wait 2.1");
         var wave = PlayerLoop.objects.Where(o => o.transform.position.z > 50).ToList();
         Assert.Equal(new[] { -3f, -2f, -1f, 0f, 1f, 2f, 3f, -17f }, wave.Select(o => MathF.Round(o.transform.position.x)));
-        Assert.All(wave.Take(7), o => Assert.Contains(o.tag, new[] { "box", "duck1", "duck2", "jumper" }));
+        var obstacles = new[] { "box", "duck1", "duck2", "jumper" };
+        Assert.All(wave.Take(7), o => Assert.Contains(o.tag, obstacles));
         var z = wave[0].transform.position.z;
         Host.Do("wait 3");
+        Assert.Equal(14, PlayerLoop.objects.Count(o => obstacles.Contains(o.tag)));
         Assert.InRange(wave[0].transform.position.z, z - 34, z - 32);
         Assert.Single(PlayerLoop.objects, o => o.CompareTag("collector"));
         Host.Do("wait 17");

@@ -270,7 +270,7 @@ namespace UnityEngine
             foreach (var b in Behaviours()) Send(b, "Update");
             now += dt;
             foreach (var i in invokes.ToList())
-                for (; i.next <= now + 1e-4 && i.target.gameObject.activeSelf && objects.Contains(i.target.gameObject); i.next += i.rate)
+                for (; i.next <= now + 1e-4; i.next += i.rate)
                     Send(i.target, i.method);
             foreach (var g in doomed) objects.Remove(g);
             invokes.RemoveAll(i => doomed.Contains(i.target.gameObject));
