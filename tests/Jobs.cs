@@ -71,6 +71,9 @@ public class RunTests
         var screen = OutOfBounds();
         Assert.Contains("startTimer: GameOver\n", screen);
         Assert.Contains("buttons: retry menu\n", screen);
+        PlayerPrefs.SetInt("HighScore", -1);
+        Host.Do("wait 0.1");
+        Assert.Equal(-1, PlayerPrefs.GetInt("HighScore", 0));
     }
 
     [Fact]
@@ -158,7 +161,9 @@ public class RunTests
         OutOfBounds();
         Assert.StartsWith("scene 0\n", Host.Do("click menu"));
         Host.Load(1);
+        Host.Do("click pause");
         Assert.StartsWith("scene 0\n", Host.Do("key escape"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -170,11 +175,16 @@ public class RunTests
         Host.Do("tap right");
         game.health = 0.5f;
         Host.Do("wait 1");
+        game.OnUnityAdsDidFinish("rewardedVideo", ShowResult.Skipped);
+        Assert.Contains("buttons: retry menu respawn\n", Host.Do("wait 0.1"));
         var screen = Host.Do("click respawn");
         Assert.Equal(new[] { "rewardedVideo" }, ads.shown);
         Assert.Contains("player: (0.00, 0.60, -42.00)", screen);
         Assert.Contains("buttons: pause\n", screen);
         Assert.InRange(game.health, 9.5f, 10);
+        Host.Do("click pause");
+        Assert.False(game.mainmusic.isPlaying);
+        Host.Do("click pause");
         game.health = 0.5f;
         Assert.Contains("buttons: retry menu\n", Host.Do("wait 1"));
     }
@@ -232,6 +242,7 @@ public class BarrelsTests
     {
         Host.Load(2);
         var music = GameObject.Find("level").GetComponent<restrtLev>().btnsound;
+        var gravity = Physics.gravity;
         Host.Do("wait 2.1");
         var barrel = Assert.Single(Barrels).transform;
         var x = barrel.position.x;
@@ -241,8 +252,12 @@ public class BarrelsTests
         Assert.Equal(x, barrel.position.x);
         Assert.Contains("pause: PausE\n", Host.Do("click pause"));
         Assert.True(music.isPlaying && barrel.position.x < x);
+        Host.Do("click pause");
         Host.Do("click retry");
         Assert.Empty(Barrels);
+        Assert.Equal((1, gravity), (Time.timeScale, Physics.gravity));
+        Host.Do("click pause");
         Assert.StartsWith("scene 1\n", Host.Do("click menu"));
+        Assert.Equal(1, Time.timeScale);
     }
 }

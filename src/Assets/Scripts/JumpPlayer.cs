@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class JumpPlayer : MonoBehaviour
 {
+    static readonly Vector3 defaultGravity = Physics.gravity;
     Rigidbody rb;
     public float gravityModi = 1.2f;
     public float speed = 10.0f;
@@ -13,7 +14,7 @@ public class JumpPlayer : MonoBehaviour
     {
         rb = GetComponent<Rigidbody>();
         playerAni = GetComponent<Animator>();
-        Physics.gravity *= gravityModi;
+        Physics.gravity = defaultGravity * gravityModi;
     }
 
     // Update is called once per frame

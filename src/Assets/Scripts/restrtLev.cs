@@ -9,11 +9,13 @@ public class restrtLev : MonoBehaviour
     public AudioSource btnsound;
     public void re()
     {
+        Time.timeScale = 1.0f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);//restarts the scene
     }
     public void goback()
     {
 
+        Time.timeScale = 1.0f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);//goes to the scene before
     }
     public void continuePlay()

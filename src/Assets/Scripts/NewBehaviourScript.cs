@@ -126,6 +126,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
     {
         if (Input.GetKey(KeyCode.Escape))//checks if user pressed the escape key.
         {
+            Time.timeScale = 1.0f;
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);
         }
 
@@ -178,7 +179,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
             realpoints = realpoints;
         }
         //checkes if the player is out of bound
-        if(rb.transform.position.x > 3.437 || rb.transform.position.x < -3.437)
+        if(!gameOver && (rb.transform.position.x > 3.437 || rb.transform.position.x < -3.437))
         {
             outOfBound = true;
             mainmusic.Stop();//stops music
@@ -384,7 +385,16 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
 
     public void OnUnityAdsDidFinish(string placementId, ShowResult showResult)
     {
-        startgame = false; gameOver = false;
+        if (placementId != myPlacementId) return;
+        if (showResult == ShowResult.Finished)
+        {
+            startgame = false; gameOver = false;
+        }
+        else
+        {
+            startTimer.enabled = true;
+            theGameIsOver();
+        }
     }
 
 
