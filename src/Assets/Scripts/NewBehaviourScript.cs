@@ -139,7 +139,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
                 health += 10;
                 pauseBtn.gameObject.SetActive(true);
                 pauseText.gameObject.SetActive(true);
-               rb.transform.position = new Vector3(0, 0.6f, (float)-42);
+               rb.transform.position = new Vector3(0, 0.6f, -42);
             }
             startTimer.text = "" + ((int)startgamecounter + 1);
             startgamecounter -= pointsIncreasedPerSec * Time.deltaTime;
@@ -171,12 +171,11 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
                 startTimer.text = "GameOver";
                 startTimer.enabled = true;
                 anim.Play("dead anime");
-                updatescore((int.Parse(sec.text)));
+                updatescore(int.Parse(sec.text));
                 theGameIsOver();
             }
             sec.text = "" + (int)realpoints;
             realpoints += pointsIncreasedPerSec * Time.deltaTime;
-            realpoints = realpoints;
         }
         //checkes if the player is out of bound
         if(!gameOver && (rb.transform.position.x > 3.437 || rb.transform.position.x < -3.437))
@@ -187,7 +186,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
             startTimer.text = "GameOver";
             startTimer.enabled = true;
             anim.Play("dead anime");
-            updatescore((int.Parse(sec.text)));
+            updatescore(int.Parse(sec.text));
             theGameIsOver();
         }
 
@@ -248,7 +247,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
                             anim.Play("crowch");
                             if (onGround == false)
                             {
-                                rb.AddForce(Vector3.down * jumpSpeed * (2), ForceMode.Impulse);
+                                rb.AddForce(Vector3.down * jumpSpeed * 2, ForceMode.Impulse);
                             }
                             teliport.Play();
                          }
@@ -315,7 +314,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
             startTimer.enabled = true;
             gameOver = true;
             anim.Play("dead anime");
-            updatescore((int.Parse(sec.text)));
+            updatescore(int.Parse(sec.text));
             crash.Play();
             theGameIsOver();
 
@@ -327,7 +326,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
             pointCollectionSound.Play();
             Destroy(collision.gameObject);
             health += 5;
-            rb.transform.position = new Vector3(rb.transform.position.x, rb.transform.position.y, (float)-42);
+            rb.transform.position = new Vector3(rb.transform.position.x, rb.transform.position.y, -42);
             
 
         }
@@ -335,8 +334,7 @@ public class NewBehaviourScript : MonoBehaviour,IUnityAdsListener
 
     public void updatescore(int score)
     {
-        startgameclass sc = new startgameclass();
-        sc.points(score);
+        new startgameclass().points(score);
     }
     public void respawnBtnClicked()
     {
