@@ -16,14 +16,14 @@ public class randoemgenobs : MonoBehaviour
     {
         InvokeRepeating("generateObs", 2, 2);
         InvokeRepeating("genside", 2, 2);
-        InvokeRepeating("gereratecollector", 5, 5);
+        InvokeRepeating("generatecollector", 5, 5);
 
     }
 
     public void generateObs()
     {
         
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < xPos.Length; i++)
         {
             float z = Random.Range(75, 100);
             Vector3 v  = new Vector3(xPos[i], 0.3f, z);
@@ -39,9 +39,9 @@ public class randoemgenobs : MonoBehaviour
         //x left and right -17 pos works
         Instantiate(pillers,new Vector3(-17,15, 150), pillers.transform.rotation);
     }
-    public void gereratecollector()
+    public void generatecollector()
     {
-        int rand = Random.Range(0, 7);
+        int rand = Random.Range(0, xPos.Length);
         Instantiate(collector, new Vector3(xPos[rand],.79f,75), collector.transform.rotation);
     }
 }
