@@ -7,7 +7,7 @@ public class SpawnBarrels : MonoBehaviour
     JumpPlayer jp;
     void Start()
     {
-        InvokeRepeating("toBeCalled", 2, 2);
+        InvokeRepeating("spawnBarrel", 2, 2);
         jp = GameObject.FindWithTag("Player").GetComponent<JumpPlayer>();
     }
 
@@ -16,7 +16,7 @@ public class SpawnBarrels : MonoBehaviour
     {
 
     }
-    void toBeCalled()
+    void spawnBarrel()
     {
         if (!jp.GameOver)
         {

@@ -4,20 +4,20 @@ public class cammove : MonoBehaviour
 {
     public Rigidbody rb;
     Vector3 camPos;
-    public float playeroisRef;
+    public float playerPosRef;
     // Start is called before the first frame update
     void Start()
     {
-        playeroisRef = rb.position.x;
-        camPos = new Vector3(playeroisRef - 0.08f, 2.619f, -26.2f);
+        playerPosRef = rb.position.x;
+        camPos = new Vector3(playerPosRef - 0.08f, 2.619f, -26.2f);
         transform.position = camPos;
     }
 
     // Update is called once per frame
     void Update()
     {
-        playeroisRef = rb.position.x;
-        camPos = new Vector3(playeroisRef - 0.08f, 2.619f, -26.2f);
+        playerPosRef = rb.position.x;
+        camPos = new Vector3(playerPosRef - 0.08f, 2.619f, -26.2f);
         transform.position = camPos;
     }
 }
